@@ -19,6 +19,7 @@ namespace Zalridex
         ID_CONNECTION_NOT_INITIALIZED,
         ID_JSON_PARSE_ERROR,
         ID_JSON_DUMPS_ERROR,
-        ID_OUT_PUT_LOG
+        ID_OUT_PUT_LOG,
+        ID_LOAD_GADGET
     };
 }

@@ -110,8 +110,8 @@ namespace Zalridex.SimMSdataImport
             // Drops the file name and one folder level: "X:\app\bin\tool.exe" gives
             // "X:\app\TempFile\". Exports are written there.
             m_output_path = assem.Location;
-            m_output_path = m_output_path.Substring(0, m_output_path.LastIndexOf("\\"));
-            m_output_path = m_output_path.Substring(0, m_output_path.LastIndexOf("\\"));
+            m_output_path = m_output_path.Substring(0, m_output_path.LastIndexOf(Path.DirectorySeparatorChar));
+            m_output_path = m_output_path.Substring(0, m_output_path.LastIndexOf(Path.DirectorySeparatorChar));
             m_output_path += "\\TempFile\\";
         }
 
@@ -121,7 +121,7 @@ namespace Zalridex.SimMSdataImport
         /// </summary>
         public void propertyChange(messageID mesgID, Object typecode, Object param)
         {
-            if (messageID.ID_DISCOVER_GADGET == mesgID)
+            if (messageID.ID_GET_COMPATIBLE_GADGET_LIST_RESPONSE == mesgID)
             {
                 if (typecode == null)
                     return;
@@ -143,7 +143,7 @@ namespace Zalridex.SimMSdataImport
                     listBox1.Items.Clear();       //remove the items in the list box
                 }
             }
-            else if (messageID.ID_REGISTER_GADGET == mesgID)
+            else if (messageID.ID_REGISTER_GADGET_RESPONSE == mesgID)
             {
                 if (typecode == null)
                     return;
@@ -151,7 +151,7 @@ namespace Zalridex.SimMSdataImport
                 {
                 }
             }
-            else if (messageID.ID_CONNECTION_ERROR == mesgID)
+            else if (messageID.ID_ACTIVATE_GADGET_RESPONSE == mesgID)
             {
                 if (typecode == null)
                     return;
@@ -163,7 +163,7 @@ namespace Zalridex.SimMSdataImport
                 {
                 }
             }
-            else if (messageID.ID_SOCKET_CLOSED == mesgID)
+            else if (messageID.ID_CONNECTION_TERMINATED == mesgID)
             {
                 if (typecode != null)
                 {
@@ -178,8 +178,8 @@ namespace Zalridex.SimMSdataImport
             {
                 MessageBox.Show("connection not initalized:", "ID_CONNECTION_NOT_INITIALIZED");
             }
-            else if (messageID.ID_SEND_DATA_TO_GADGET == mesgID ||
-              messageID.ID_RECEIVE_DATA_FROM_GADGET == mesgID)
+            else if (messageID.ID_SEND_DATA_GADGET_RESPONSE == mesgID ||
+              messageID.ID_SEND_DATA_GADGET_RESPONSE == mesgID)
             {
             }
             else if (messageID.ID_LOAD_GADGET == mesgID)
@@ -192,7 +192,7 @@ namespace Zalridex.SimMSdataImport
                 }
 
             }
-            else if (messageID.ID_LOAD_DATA_USER == mesgID)
+            else if (messageID.ID_LOAD_DATA_STREAM_REQUEST == mesgID)
             {
                 if (typecode == null)
                     return;
@@ -204,9 +204,9 @@ namespace Zalridex.SimMSdataImport
 
                 try
                 {
-                    // Only paths with a drive letter are imported, e.g. "C:\d\a.csv"; other paths
+                    // Only rooted paths are imported, e.g. "C:\d\a.csv" or "/d/a.csv"; other paths
                     // are answered without loading.
-                    if (1 == path.IndexOf(@":\"))
+                    if (Path.IsPathRooted(path))
                     {
                         // The extension compare is case-sensitive, so "CSV" is not accepted.
                         if ("szf" == path.Substring(path.LastIndexOf(".") + 1) ||
@@ -253,7 +253,7 @@ namespace Zalridex.SimMSdataImport
                 }
                 backend.responseLoadData(src.GadgetName, src.GadgetID, "200");
             }
-            else if (messageID.ID_LOAD_DATA == mesgID)
+            else if (messageID.ID_LOAD_DATA_REQUEST == mesgID)
             {
                 if (typecode == null)
                     return;
@@ -266,7 +266,7 @@ namespace Zalridex.SimMSdataImport
 
                 try
                 {
-                    if (1 == path.IndexOf(@":\"))
+                    if (Path.IsPathRooted(path))
                     {
                         if ("szf" == path.Substring(path.LastIndexOf(".") + 1) ||
                             "csv" == path.Substring(path.LastIndexOf(".") + 1))
@@ -305,7 +305,7 @@ namespace Zalridex.SimMSdataImport
                 }
                 backend.responseLoadData(src.GadgetName, src.GadgetID, "200");
             }
-            else if (messageID.ID_LOAD_GADGET_USER == mesgID)
+            else if (messageID.ID_LOAD_GADGET_REQUEST == mesgID)
             {
                 if (typecode == null)
                     return;
@@ -313,7 +313,7 @@ namespace Zalridex.SimMSdataImport
 
                 backend.responseLoadGadget(src.GadgetName, src.GadgetID, "200");
             }
-            else if (messageID.ID_SEND_NOTIFICATION_TO_GADGET == mesgID)
+            else if (messageID.ID_SEND_NOTIFICATION_TO_GADGET_REQUEST == mesgID)
             {
                 if (typecode == null)
                     return;
@@ -348,7 +348,7 @@ namespace Zalridex.SimMSdataImport
             }
             //  案内への応答メッセージを受け取る
 
-            else if (messageID.ID_RESPONSE_SEND_NOTIFICATION == mesgID)
+            else if (messageID.ID_SEND_NOTIFICATION_TO_CORE_RESPONSE == mesgID)
             {
                 if (typecode == null)
                     return;
@@ -358,7 +358,7 @@ namespace Zalridex.SimMSdataImport
                 {
                 }
             }
-            else if (messageID.ID_SEND_MESSAGE == mesgID)
+            else if (messageID.ID_OUT_PUT_LOG == mesgID)
             {
                 if (typecode == null)
                     return;
@@ -402,7 +402,7 @@ namespace Zalridex.SimMSdataImport
             //get file and folder path
             string ext = filePathe.Substring(filePathe.LastIndexOf(".") + 1);
             // Keeps the trailing backslash so data file names can be appended directly.
-            string folderPath = filePathe.Substring(0, filePathe.LastIndexOf("\\") + 1);
+            string folderPath = filePathe.Substring(0, filePathe.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
             //get CSV
             int type = 0;
@@ -2421,7 +2421,7 @@ namespace Zalridex.SimMSdataImport
 
                 if ( 0 == res)
                 {
-                    string filenameonly = filePath.Substring(filePath.LastIndexOf("\\") + 1);
+                    string filenameonly = filePath.Substring(filePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                     string str = "Data added successfully";
 
@@ -3209,7 +3209,7 @@ namespace Zalridex.SimMSdataImport
 
         /// <summary>
         /// Asks the backend for gadgets that accept the output. The answer arrives in
-        /// propertyChange under ID_DISCOVER_GADGET and fills listBox1. List mode with a selected
+        /// propertyChange under ID_GET_COMPATIBLE_GADGET_LIST_RESPONSE and fills listBox1. List mode with a selected
         /// KEGG id column asks for txt/kegg, to match the merge_list.txt that makeListTextFile then
         /// writes.
         /// </summary>

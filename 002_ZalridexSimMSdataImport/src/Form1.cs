@@ -1279,7 +1279,9 @@ namespace Zalridex.SimMSdataImport
         {
             dataGridView1.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
             dataGridView1.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
-            dataGridView1.AutoResizeRowHeadersWidth(DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders);
+            // Mono throws on a grid without rows ("Row headers width cant be less than 4").
+            if (0 < dataGridView1.Rows.Count)
+                dataGridView1.AutoResizeRowHeadersWidth(DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders);
 
             dataGridView1.Update();
             dataGridView1.AllowUserToResizeColumns = true;

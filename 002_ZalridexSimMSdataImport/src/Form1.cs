@@ -343,6 +343,9 @@ namespace Zalridex.SimMSdataImport
                     Gadget src = (Gadget)param;
                     backend.responseSendNotificationToGadget(src.GadgetName, src.GadgetID, "200");
                     Close();
+                    // A message box on the closed form would take the quit message, and under
+                    // Mono the gadget would stay running without a window.
+                    return;
                 }
                 MessageBox.Show(action, "Send Notification to Gadget request");
             }

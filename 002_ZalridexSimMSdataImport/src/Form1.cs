@@ -3129,7 +3129,7 @@ namespace Zalridex.SimMSdataImport
             int result = mergeSampleNo(tsmi.Checked);
             if ((-1 == result) || (-100 == result))
             {
-                normalizebyselectedrowsStripMenuItem1.Checked = false;
+                tsmi.Checked = false;
                 checkBox5.Checked = false;
                 return;
             }
@@ -3150,7 +3150,7 @@ namespace Zalridex.SimMSdataImport
             int result = mergeSampleName( tsmi.Checked );
             if ((-1 == result) || (-100 == result))
             {
-                normalizebyselectedrowsStripMenuItem1.Checked = false;
+                tsmi.Checked = false;
                 checkBox6.Checked = false;
                 return;
             }
@@ -3548,6 +3548,12 @@ namespace Zalridex.SimMSdataImport
             {
                 return;
             }
+            // The menu item sets the check box after doing the work itself; doing it again here
+            // would add a second set of columns.
+            if (mergeSampleNoToolStripMenuItem.Checked == checkBox5.Checked)
+            {
+                return;
+            }
 
             dataGridView1.EndEdit();
             int result = mergeSampleNo(checkBox5.Checked);
@@ -3567,6 +3573,12 @@ namespace Zalridex.SimMSdataImport
             {
                 return;
             }
+            // The menu item sets the check box after doing the work itself; doing it again here
+            // would add a second set of columns.
+            if (mergeSampleNameToolStripMenuItem.Checked == checkBox6.Checked)
+            {
+                return;
+            }
             dataGridView1.EndEdit();
             int result = mergeSampleName(checkBox6.Checked);
             if ((-1 == result) || (-100 == result))
@@ -3582,6 +3594,12 @@ namespace Zalridex.SimMSdataImport
         private void checkBox7_CheckedChanged(object sender, EventArgs e)
         {
             if (0 == m_cnt.Count)
+            {
+                return;
+            }
+            // The menu item sets the check box after doing the work itself; doing it again here
+            // would add a second set of columns.
+            if (avgOfTimecoursePerDataToolStripMenuItem.Checked == checkBox7.Checked)
             {
                 return;
             }

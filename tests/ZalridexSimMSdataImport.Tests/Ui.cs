@@ -81,25 +81,24 @@ namespace Zalridex.Tests
         public static void Answer(params Action<Form>[] actions)
         {
             Queue<Action<Form>> queue = new Queue<Action<Form>>(actions);
+            Form last = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 100;
             timer.Tick += (s, e) =>
             {
                 Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (null == dialog)
+                if (null == dialog || last == dialog)
                 {
                     return;
                 }
-                if (0 == queue.Count)
-                {
-                    timer.Dispose();
-                    return;
-                }
-                queue.Dequeue()(dialog);
+                last = dialog;
+                Action<Form> action = queue.Dequeue();
                 if (0 == queue.Count)
                 {
                     timer.Dispose();
                 }
+                // Posted, so that a dialog the action opens is answered by the next tick.
+                dialog.BeginInvoke(action, dialog);
             };
             timer.Start();
         }
@@ -139,13 +138,33 @@ namespace Zalridex.Tests
             Assert.True(done(), "timed out");
         }
 
+        public static DataGridViewColumn Column(Form1 form, string header)
+        {
+            return Grid(form).Columns.Cast<DataGridViewColumn>().First(x => header == x.HeaderText);
+        }
+
+        public static DataGridViewRow Row(Form1 form, string header)
+        {
+            return Grid(form).Rows.Cast<DataGridViewRow>().First(x => header == x.HeaderCell.Value.ToString());
+        }
+
+        public static bool Selected(Form1 form, string header)
+        {
+            return System.Drawing.Color.Pink == Column(form, header).HeaderCell.Style.BackColor;
+        }
+
+        public static void HeaderClick(Form1 form, string header)
+        {
+            MethodInfo click = typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
+            MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+            click.Invoke(Grid(form), new object[] { new DataGridViewCellMouseEventArgs(Column(form, header).Index, -1, 0, 0, mouse) });
+            Application.DoEvents();
+        }
+
         /// <summary>The cell under the column with that header in the row with that header.</summary>
         public static string Cell(Form1 form, string row, string column)
         {
-            DataGridView grid = Grid(form);
-            DataGridViewRow r = grid.Rows.Cast<DataGridViewRow>().First(x => row == x.HeaderCell.Value.ToString());
-            DataGridViewColumn c = grid.Columns.Cast<DataGridViewColumn>().First(x => column == x.HeaderText);
-            return r.Cells[c.Index].Value.ToString();
+            return Row(form, row).Cells[Column(form, column).Index].Value.ToString();
         }
     }
 }

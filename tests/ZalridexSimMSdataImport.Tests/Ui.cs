@@ -27,6 +27,8 @@ namespace Zalridex.Tests
             // Form1 writes exports to <entry assembly folder>/../TempFile/.
             Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "..", "TempFile"));
             Boxes.Clear();
+            // As on the program's main thread, where the first control installs it.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Form1 form = new Form1();
             form.Show();
             Application.DoEvents();
@@ -48,6 +50,11 @@ namespace Zalridex.Tests
         public static T Find<T>(Control root, string text = null) where T : Control
         {
             return All(root).OfType<T>().First(c => null == text || text == c.Text);
+        }
+
+        public static T Named<T>(Control root, string name) where T : Control
+        {
+            return All(root).OfType<T>().First(c => name == c.Name);
         }
 
         public static DataGridView Grid(Form1 form)

@@ -3190,7 +3190,11 @@ namespace Zalridex.SimMSdataImport
             // The help path is relative to the current working directory.
             if (File.Exists(_HELP_FILE_PATH))
             {
-                System.Diagnostics.Process.Start(_HELP_FILE_PATH);
+                // Mono cannot open a document through the shell and throws; xdg-open does it there.
+                if (PlatformID.Unix == Environment.OSVersion.Platform)
+                    System.Diagnostics.Process.Start("xdg-open", _HELP_FILE_PATH.Replace('\\', '/'));
+                else
+                    System.Diagnostics.Process.Start(_HELP_FILE_PATH);
             }
         }
 

@@ -1,7 +1,6 @@
 // Stand-in for the LC instrument vendor's data-file reader (Shimadzu.LabSolutions.IO), which no
 // package registry serves. It reads a plain-text stand-in of a .lcd data file, one key=value a
 // line: SampleID=, OptionTitle1= to OptionTitle10= and Option1= to Option10=.
-using System.Collections.Generic;
 using System.IO;
 using Shimadzu.LabSolutions.IO.FileProperty;
 using Shimadzu.LabSolutions.IO.Generic;

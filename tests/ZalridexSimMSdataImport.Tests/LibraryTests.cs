@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Pipes;
+using System.Threading;
 using Xunit;
 
 namespace Zalridex.Tests
@@ -16,6 +17,8 @@ namespace Zalridex.Tests
 
         ZalridexClientBackend Backend()
         {
+            // Events on the reader thread, in order: xunit's context may post each on its own thread.
+            SynchronizationContext.SetSynchronizationContext(null);
             ZalridexClientBackend backend = new ZalridexClientBackend("test", "1");
             backend.propertyChangeEvent += (id, typecode, param) =>
             {

@@ -129,6 +129,11 @@ namespace Zalridex.Tests
 
         public static void Load(Form1 form, string kind, string file)
         {
+            // Mono's file dialog opens in the folder it showed last (FileDialog LastFolder in
+            // ~/.mono/mwf_config). Where that folder is missing it opens a Desktop that may be missing
+            // too, and refuses every file name there. So start it in the samples.
+            Type config = typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig");
+            config?.GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", Samples });
             Answer(File(file), Box);
             Menu(form, "File(&F)", "Add " + kind + " quant File");
             Wait(() => 0 < Boxes.Count);

@@ -249,7 +249,6 @@ namespace Zalridex.SimMSdataImport
                 catch (System.ArgumentException ex)
                 {
                     System.Console.WriteLine(ex.Message);
-                   backend.responseLoadData(src.GadgetName, src.GadgetID, "200");
                 }
                 backend.responseLoadData(src.GadgetName, src.GadgetID, "200");
             }
@@ -301,7 +300,6 @@ namespace Zalridex.SimMSdataImport
                 catch (System.ArgumentException ex)
                 {
                     System.Console.WriteLine(ex.Message);
-                    backend.responseLoadData(src.GadgetName, src.GadgetID, "200");
                 }
                 backend.responseLoadData(src.GadgetName, src.GadgetID, "200");
             }
@@ -391,6 +389,7 @@ namespace Zalridex.SimMSdataImport
 
             if (false == form3.isok)
             {
+                form3.Dispose();
                 return -1;
             }
 
@@ -428,6 +427,7 @@ namespace Zalridex.SimMSdataImport
             {
                 MessageBox.Show("Fails to import csv file", "Error",
                 MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return res;
             }
 
             //read MS file reference
@@ -624,24 +624,25 @@ namespace Zalridex.SimMSdataImport
                             }
                             else
                             {
-                                // Example: a,"1,234",b splits on quotes into "a,", "1,234" and
-                                // ",b". Pieces that start or end with a comma are split again and
-                                // their empty parts dropped. The middle piece has a comma at
-                                // neither end, so it is kept whole as 1,234.
+                                // Example: a,"1,234",,b splits on quotes into "a,", "1,234" and
+                                // ",,b". Pieces at odd positions were quoted and are kept whole
+                                // as 1,234. The others are split again on commas; the part next
+                                // to a quote belongs to the quoted cell and is dropped, so ",,b"
+                                // gives an empty cell and b. In the header, empty parts are
+                                // dropped.
                                 for (int i = 0; i < words.Length; i++)
                                 {
                                     //except leading blank 
                                     if (0 == cnt && 0 == words[i].Length)
                                         continue;
 
-                                    if (',' == words[i][words[i].Length - 1] ||
-                                            ',' == words[i][0])
+                                    if (0 == i % 2)
                                     {
                                         string[] wordin = words[i].Split(',');
 
-                                        for (int j = 0; j < wordin.Length; j++)
+                                        for (int j = (0 < i) ? 1 : 0; j < wordin.Length - ((i < words.Length - 1) ? 1 : 0); j++)
                                         {
-                                            if (0 == wordin[j].Length)
+                                            if (0 == cnt && 0 == wordin[j].Length)
                                                 continue;
 
                                             list.Add(wordin[j]);
@@ -1171,19 +1172,11 @@ namespace Zalridex.SimMSdataImport
                     if( 0 < si.name.IndexOf(extQGD))
                     {
                         // When the file exists as given, it is opened without the csv folder.
-                        if (File.Exists(file))
-                        {
-                            folder = "";
-                        }
-                        res = readQGDData(folder, file, ref si);
+                        res = readQGDData(File.Exists(file) ? "" : folder, file, ref si);
                     }
                     else if (0 < si.name.IndexOf(extLCD))
                     {
-                        if (File.Exists(file))
-                        {
-                            folder = "";
-                        }
-                        res = readLCDData(folder, file, ref si);
+                        res = readLCDData(File.Exists(file) ? "" : folder, file, ref si);
                     }
                     else
                     {
@@ -1885,7 +1878,7 @@ namespace Zalridex.SimMSdataImport
                                 if (-1 != dataGridView1_column_org.Name.IndexOf(ids[1]))
                                 {
                                     string str = dataGridView1.Rows[ret].Cells[dataGridView1_column_org.Index].Value.ToString();
-                                    if (0 == ids[2].IndexOf(str))
+                                    if (ids[2] == int.Parse(str).ToString())
                                     {
                                         for (int r = 0; r < dataGridView1.Rows.Count; r++)
                                         {
@@ -2039,6 +2032,10 @@ namespace Zalridex.SimMSdataImport
             // sample columns in the grid.
             if (-1 != collectOmics.IndexOf("met"))
             {
+                if (-1 == Q)
+                {
+                    return "";
+                }
                 returnforreturn[Q] = "\tKEGG_COMPOUND";
                 if (_META_Q != Q)
                 {
@@ -2084,10 +2081,6 @@ namespace Zalridex.SimMSdataImport
                             returnforreturn[_META_Q] = returnforreturn[Q];
                             OmicsIndex[Q] = tmp;
                             returnforreturn[Q] = tmpstr;
-                        }
-                        else if(-1==Q)
-                        {
-                            return "";
                         }
 
                     }
@@ -2872,6 +2865,7 @@ namespace Zalridex.SimMSdataImport
 
             if (false == form2.isok)
             {
+                form2.Dispose();
                 return;
             }
             m_imp.val = double.Parse(form2.TextBoxText);
@@ -2921,7 +2915,7 @@ namespace Zalridex.SimMSdataImport
                         var rnd = new Random();
                         foreach (int idx in cols)
                         {
-                            val = (2 == m_imp.imp) ? rnd.NextDouble() * (max - min) + ((max + min) / 2) : val;
+                            val = (2 == m_imp.imp) ? rnd.NextDouble() * (max - min) + min : val;
                             dataGridView1_row.Cells[idx].Value = val;
                         }
                     }

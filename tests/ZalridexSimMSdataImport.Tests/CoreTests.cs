@@ -136,6 +136,9 @@ namespace Zalridex.Tests
                 string volcano = Send(form, core, "Volcano Plot");
                 Assert.DoesNotContain("control;*", volcano);
                 Assert.Contains("KEGG_COMPOUND", volcano);
+                // Without a kegg column it gets an empty table.
+                Ui.HeaderClick(form, "kegg");
+                Assert.Equal("", Send(form, core, "Volcano Plot"));
 
                 Ui.Find<RadioButton>(form, "List").Checked = true;
                 Ui.HeaderClick(form, "kegg");

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -48,6 +49,15 @@ namespace Zalridex.Tests
                 Assert.Equal("", Ui.Cell(form, "3", "control:run01.qgd"));
                 Assert.Equal("S2", Ui.Cell(form, "(Sample ID)", "treated:run03.qgd"));
                 Assert.Equal("6", Ui.Cell(form, "(time course)", "treated:run04.qgd"));
+
+                // A file that cannot be read adds nothing.
+                string bad = Path.Combine(Path.GetTempPath(), "bad_quant.csv");
+                File.WriteAllText(bad, "a,b\n1,2\n");
+                Ui.Answer(Ui.File(bad), Ui.Box, Ui.Box, Ui.Box);
+                Ui.Menu(form, "File(&F)", "Add Metabolite quant File");
+                Ui.Wait(() => 4 == Ui.Boxes.Count);
+                Assert.Equal(new[] { "Add Data Result", "Error", "Error", "Error" }, Ui.Boxes);
+                Assert.Equal("1234", Ui.Cell(form, "1", "control:run01.qgd"));
             }
         }
 
@@ -145,6 +155,16 @@ namespace Zalridex.Tests
                 Assert.Equal(0.5, Number(form, "4", "treated:run03.qgd"));
                 // Empty cells are not imputed.
                 Assert.Equal("", Ui.Cell(form, "3", "control:run01.qgd"));
+
+                // Random values lie between the row's minimum and maximum.
+                string file = Path.Combine(Path.GetTempPath(), "random_quant.csv");
+                File.WriteAllText(file, "Data Filename,Sample Name,Sample ID,X\n,a,S,0\n,b,S,10\n" + string.Concat(Enumerable.Repeat(",c,S,N.D.\n", 8)));
+                Ui.Click(form, "Clear Data");
+                Ui.Boxes.Clear();
+                Ui.Load(form, "Metabolite", file);
+                Ui.Answer(f => { ((Form2)f).radio_imp_rnd = true; f.AcceptButton.PerformClick(); });
+                Ui.Menu(form, "Filter", "Imputate Missing-data");
+                Assert.All(Enumerable.Range(2, 8), i => Assert.InRange(Number(form, "1", "c:*" + i), 0.0, 10.0));
             }
         }
 
@@ -194,6 +214,11 @@ namespace Zalridex.Tests
                 Ui.Menu(form, "Filter", "Avg. of timecourse per data");
                 Assert.False(Ui.Find<CheckBox>(form, "Avg. of timecourse").Checked);
                 Assert.Equal(11, Headers(form).Length);
+
+                // Time 6 is not averaged into time 60.
+                Ui.Row(form, "(time course)").Cells[Ui.Column(form, "control:run01.qgd").Index].Value = "60";
+                Ui.Menu(form, "Filter", "Avg. of timecourse per data");
+                Assert.Equal(1234.0, Number(form, "3", "avg.control:run01.qgd"));
             }
         }
 

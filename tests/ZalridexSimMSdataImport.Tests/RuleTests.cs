@@ -45,13 +45,13 @@ namespace Zalridex.Tests
         [Fact]
         public void ReadcsvFindsLabelsAnywhereInTheFirstCellsAndCleansValues()
         {
-            string csv = Write("a.csv", "Flags,サンプル名,データファイル名,Ala(kegg:C1),Gly\nok,s1,f1,\"1,234\",--\nok,s2,,5,6\n");
+            string csv = Write("a.csv", "Flags,サンプル名,データファイル名,Ala(kegg:C1),Gly\nok,s1,f1,\"1,234\",--\nok,s2,,5,6\n\"ok\",s3,f3,,\"7\"\n");
             _IN_DATA ind = new _IN_DATA();
             Assert.Equal(0, reader.Value.readcsv(csv, ref ind, Form1.IN_EXT_CSV));
-            Assert.Equal(new[] { "1234", "5" }, ind.cpl[0].abd);
-            Assert.Equal(new[] { "", "6" }, ind.cpl[1].abd);
+            Assert.Equal(new[] { "1234", "5", "" }, ind.cpl[0].abd);
+            Assert.Equal(new[] { "", "6", "7" }, ind.cpl[1].abd);
             Assert.Equal("Ala", ind.cpl[0].name);
-            Assert.Equal(new[] { "s1:f1", "s2:*1" }, ind.smpl.ConvertAll(s => s.name));
+            Assert.Equal(new[] { "s1:f1", "s2:*1", "s3:f3" }, ind.smpl.ConvertAll(s => s.name));
 
             string tsv = Write("a.txt", "Data Filename\tSample Name\tx\ty\nf1\ts1\t\"2,500\"\t3\n");
             Assert.Equal(0, reader.Value.readcsv(tsv, ref ind, Form1.IN_EXT_TXT));

@@ -18,7 +18,7 @@ namespace Zalridex.Tests
     static class Ui
     {
         public static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Ui).Assembly.Location), "../../../../.."));
-        public static readonly string Samples = Path.Combine(Root, "002_ZalridexSimMSdataImport", "SampleFiles");
+        public static readonly string Samples = Path.Combine(Root, "ZalridexSimMSdataImport", "SampleFiles");
         /// <summary>Captions of the message boxes answered so far.</summary>
         public static readonly List<string> Boxes = new List<string>();
 

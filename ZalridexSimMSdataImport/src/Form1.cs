@@ -26,7 +26,7 @@ namespace Zalridex.SimMSdataImport
         public const int _DB_BASE_COLUMNS = 2;    //select:0 select_clm:1
         public const int _OPTION_COLUMNS = 5;     //time, dose, repli, (id, name)
         /// <summary>
-        /// Size of SAMPLEINFO.els and the number of else rows; readLCDOptoins and elseColumn handle
+        /// Size of SAMPLEINFO.els and the number of else rows; readLCDOptions and elseColumn handle
         /// only two.
         /// </summary>
         public const int _OPTION_ELSE_COLUMNS = 2;
@@ -399,12 +399,12 @@ namespace Zalridex.SimMSdataImport
         }
 
         //read csv format flat file
-        private int readCSVMSdata(string filePathe, ref _IN_DATA table ,ref string comment)
+        private int readCSVMSdata(string filePath, ref _IN_DATA table ,ref string comment)
         {
             //get file and folder path
-            string ext = filePathe.Substring(filePathe.LastIndexOf(".") + 1);
+            string ext = filePath.Substring(filePath.LastIndexOf(".") + 1);
             // Keeps the trailing backslash so data file names can be appended directly.
-            string folderPath = filePathe.Substring(0, filePathe.LastIndexOf(Path.DirectorySeparatorChar) + 1);
+            string folderPath = filePath.Substring(0, filePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
             //get CSV
             int type = 0;
@@ -421,7 +421,7 @@ namespace Zalridex.SimMSdataImport
             int res = 0;
             if (0 == res)
             {
-                res = readcsv(filePathe, ref table, type);
+                res = readcsv(filePath, ref table, type);
             }
             if (0 != res)
             {
@@ -535,11 +535,11 @@ namespace Zalridex.SimMSdataImport
         /// </summary>
         private void checkBox4_CheckedChanged(object sender, EventArgs e)
         {
-            foreach (DataGridViewColumn ret in dataGridView1.Columns)
+            foreach (DataGridViewColumn column in dataGridView1.Columns)
             {
-                if (ret.Name.IndexOf("id.") == 0 )
+                if (column.Name.IndexOf("id.") == 0 )
                 {
-                    ret.Visible = !checkBox4.Checked;
+                    column.Visible = !checkBox4.Checked;
                 }
             }
         }
@@ -1088,16 +1088,16 @@ namespace Zalridex.SimMSdataImport
 
                 // All ten option slots are checked; a later slot with the same title overwrites an
                 // earlier one.
-                readLCDOptoins(op.OptionTitle1, op.Option1, ref si);
-                readLCDOptoins(op.OptionTitle2, op.Option2, ref si);
-                readLCDOptoins(op.OptionTitle3, op.Option3, ref si);
-                readLCDOptoins(op.OptionTitle4, op.Option4, ref si);
-                readLCDOptoins(op.OptionTitle5, op.Option5, ref si);
-                readLCDOptoins(op.OptionTitle6, op.Option6, ref si);
-                readLCDOptoins(op.OptionTitle7, op.Option7, ref si);
-                readLCDOptoins(op.OptionTitle8, op.Option8, ref si);
-                readLCDOptoins(op.OptionTitle9, op.Option9, ref si);
-                readLCDOptoins(op.OptionTitle10, op.Option10, ref si);
+                readLCDOptions(op.OptionTitle1, op.Option1, ref si);
+                readLCDOptions(op.OptionTitle2, op.Option2, ref si);
+                readLCDOptions(op.OptionTitle3, op.Option3, ref si);
+                readLCDOptions(op.OptionTitle4, op.Option4, ref si);
+                readLCDOptions(op.OptionTitle5, op.Option5, ref si);
+                readLCDOptions(op.OptionTitle6, op.Option6, ref si);
+                readLCDOptions(op.OptionTitle7, op.Option7, ref si);
+                readLCDOptions(op.OptionTitle8, op.Option8, ref si);
+                readLCDOptions(op.OptionTitle9, op.Option9, ref si);
+                readLCDOptions(op.OptionTitle10, op.Option10, ref si);
 
                 si.s_no = dt.SampleInfo.SampleID;
 
@@ -1119,7 +1119,7 @@ namespace Zalridex.SimMSdataImport
         /// Titles must match exactly, case included. els has _OPTION_ELSE_COLUMNS entries, so else0
         /// and else1 are the only else slots.
         /// </summary>
-        public void readLCDOptoins(string title , string val, ref SAMPLEINFO si)
+        public void readLCDOptions(string title , string val, ref SAMPLEINFO si)
         {
             if ("time" == title)
             {
@@ -1290,7 +1290,7 @@ namespace Zalridex.SimMSdataImport
         /// their cells in the other files' columns left empty, and an id column named the same in
         /// two files becomes one column.
         /// </summary>
-        public int data_marge()
+        public int data_merge()
         {
             if (0 == m_cnt.Count)
             {
@@ -1346,7 +1346,7 @@ namespace Zalridex.SimMSdataImport
                 for( int i = cnt-1; -1 < i; i-- )
                 {
                     dr = m_cd.tbl.NewRow();
-                    // After data_marge, column 1 is Name. The label sits in the Name cell, and
+                    // After data_merge, column 1 is Name. The label sits in the Name cell, and
                     // dispItem_ref copies it into the row header. The else rows get an empty
                     // label, which is what elseColumn looks for.
                     dr[1] = "";
@@ -1567,9 +1567,9 @@ namespace Zalridex.SimMSdataImport
 
             if (checkBox4.Checked)
             {
-                foreach (DataGridViewColumn ret in dataGridView1.Columns)
+                foreach (DataGridViewColumn column in dataGridView1.Columns)
                 {
-                    ret.Visible = true;
+                    column.Visible = true;
                 }
                 checkBox4.Checked = false;
             }
@@ -1638,7 +1638,7 @@ namespace Zalridex.SimMSdataImport
             }
             else
             {
-                redioListSelect();
+                radioListSelect();
             }
      
         }
@@ -1794,16 +1794,16 @@ namespace Zalridex.SimMSdataImport
 
                 //既存のindex取得
                 List<int> SampleIndex = new List<int>();
-                List<string> returnforreturn = new List<string>();
+                List<string> timeKeys = new List<string>();
 
                 int orgClms = dataGridView1.Columns.Count;
                 //行情報からtime courseを見つける
-                int ret = -1;
+                int timeRow = -1;
                 foreach (DataGridViewRow dataGridView1_row in dataGridView1.Rows)
                 {
                     if ("(time course)" == dataGridView1_row.HeaderCell.Value.ToString())
                     {
-                        ret = dataGridView1_row.Index;
+                        timeRow = dataGridView1_row.Index;
                         break;
                     }
                 }
@@ -1815,15 +1815,15 @@ namespace Zalridex.SimMSdataImport
                 {
                     if (-1 != dataGridView1_column.Name.IndexOf("smpl"))
                     {
-                        int i = int.Parse(dataGridView1.Rows[ret].Cells[dataGridView1_column.Index].Value.ToString());
+                        int i = int.Parse(dataGridView1.Rows[timeRow].Cells[dataGridView1_column.Index].Value.ToString());
 
                         // The key is the kind tag plus the time: a "smpl.pro" column with time 3
                         // gives "smpl.pro.3". The first column with a given key serves as the
                         // template for the header and information cells.
                         string id = dataGridView1_column.Name + "." + i.ToString();
-                        if (!returnforreturn.Contains(id))
+                        if (!timeKeys.Contains(id))
                         {
-                            returnforreturn.Add(id);
+                            timeKeys.Add(id);
                             SampleIndex.Add(dataGridView1_column.Index);
                         }
                         dataGridView1_column.Visible = false;
@@ -1831,14 +1831,14 @@ namespace Zalridex.SimMSdataImport
                 }
 
                 //AddColumnを追加
-                for (int i = 0; i < returnforreturn.Count; i++)
+                for (int i = 0; i < timeKeys.Count; i++)
                 {
-                    string snoFile = returnforreturn[i];
+                    string key = timeKeys[i];
                     int clmsrcIndex = SampleIndex[i];
 
                     DataGridViewColumn colu = new DataGridViewTextBoxColumn();
                     colu.HeaderText = _AVERAGE_STR + dataGridView1.Columns[clmsrcIndex].HeaderText;
-                    colu.Name = snoFile;
+                    colu.Name = key;
                     colu.DataPropertyName = _AVERAGE_STR + dataGridView1.Columns[clmsrcIndex].DataPropertyName;
                     colu.SortMode = DataGridViewColumnSortMode.NotSortable;
 
@@ -1877,7 +1877,7 @@ namespace Zalridex.SimMSdataImport
                             {
                                 if (-1 != dataGridView1_column_org.Name.IndexOf(ids[1]))
                                 {
-                                    string str = dataGridView1.Rows[ret].Cells[dataGridView1_column_org.Index].Value.ToString();
+                                    string str = dataGridView1.Rows[timeRow].Cells[dataGridView1_column_org.Index].Value.ToString();
                                     if (ids[2] == int.Parse(str).ToString())
                                     {
                                         for (int r = 0; r < dataGridView1.Rows.Count; r++)
@@ -1939,7 +1939,7 @@ namespace Zalridex.SimMSdataImport
         /// <summary>
         /// Closes the backend socket when the form closes.
         /// </summary>
-        private void login_FormClosing(object sender, FormClosingEventArgs e)
+        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
             e.Cancel = false;
             backend.closeSocket();       
@@ -1956,7 +1956,7 @@ namespace Zalridex.SimMSdataImport
 
             List<int> OmicsIndex = new List<int>();
             List<int> SampleIndex = new List<int>();
-            List<string> returnforreturn = new List<string>();
+            List<string> headers = new List<string>();
 
             int Q = -1;
 
@@ -1983,7 +1983,7 @@ namespace Zalridex.SimMSdataImport
                    // Every entry after the first carries its own leading tab. Joining the list
                    // therefore gives a tab-separated line, and entries can be swapped without
                    // touching separators.
-                   if (0 != returnforreturn.Count)
+                   if (0 != headers.Count)
                     {
                         stw.Write("\t");
                     }
@@ -1998,7 +1998,7 @@ namespace Zalridex.SimMSdataImport
                         stw.Write(head);
 
                         SampleIndex.Add(i);
-                        returnforreturn.Add(stw.ToString());
+                        headers.Add(stw.ToString());
                     }
                     else
                     {
@@ -2016,7 +2016,7 @@ namespace Zalridex.SimMSdataImport
 
                         stw.Write(str);
                         OmicsIndex.Add(i);
-                        returnforreturn.Add(stw.ToString());
+                        headers.Add(stw.ToString());
                     }
                 }
             }
@@ -2027,7 +2027,7 @@ namespace Zalridex.SimMSdataImport
             }
 
             // For metabolite export, the KEGG column is renamed KEGG_COMPOUND and moved to
-            // position _META_Q, with Name at position 0. The swaps index returnforreturn with
+            // position _META_Q, with Name at position 0. The swaps index headers with
             // OmicsIndex positions. This holds because all non-sample columns come before all
             // sample columns in the grid.
             if (-1 != collectOmics.IndexOf("met"))
@@ -2036,7 +2036,7 @@ namespace Zalridex.SimMSdataImport
                 {
                     return "";
                 }
-                returnforreturn[Q] = "\tKEGG_COMPOUND";
+                headers[Q] = "\tKEGG_COMPOUND";
                 if (_META_Q != Q)
                 {
                     if (Q < _META_Q)
@@ -2044,21 +2044,21 @@ namespace Zalridex.SimMSdataImport
                         if (_META_Q < OmicsIndex.Count)
                         {
                             int tmp = OmicsIndex[_META_Q];
-                            string tmpstr = returnforreturn[_META_Q];
+                            string tmpstr = headers[_META_Q];
                             OmicsIndex[_META_Q] = OmicsIndex[Q];
-                            returnforreturn[_META_Q] = returnforreturn[Q];
+                            headers[_META_Q] = headers[Q];
                             OmicsIndex[Q] = tmp;
-                            returnforreturn[Q] = tmpstr;
+                            headers[Q] = tmpstr;
                         }
                         else if (OmicsIndex.Count <= _META_Q)
                         {
                             int tmp = OmicsIndex.Count - 1;
                             int tmpidx = OmicsIndex[tmp];
-                            string tmpstr = returnforreturn[tmp];
+                            string tmpstr = headers[tmp];
                             OmicsIndex[tmp] = OmicsIndex[Q];
-                            returnforreturn[tmp] = returnforreturn[Q];
+                            headers[tmp] = headers[Q];
                             OmicsIndex[Q] = tmpidx;
-                            returnforreturn[Q] = tmpstr;
+                            headers[Q] = tmpstr;
                             // A short id list is padded with blank entries before the KEGG column,
                             // so [Name, kegg] becomes [Name, blank, blank, kegg]. Blank columns
                             // print "*" in the ID line and stay empty in data lines.
@@ -2066,7 +2066,7 @@ namespace Zalridex.SimMSdataImport
                             {
                                 int insert = OmicsIndex.Count - 1 < 0 ? 0 : OmicsIndex.Count - 1;
                                 OmicsIndex.Insert(insert, -1);
-                                returnforreturn.Insert(insert, (0 == insert)?"blank":"\tblank");
+                                headers.Insert(insert, (0 == insert)?"blank":"\tblank");
                             }
                         }
 
@@ -2076,11 +2076,11 @@ namespace Zalridex.SimMSdataImport
                         if (_META_Q < Q)
                         {
                             int tmp = OmicsIndex[_META_Q];
-                            string tmpstr = returnforreturn[_META_Q];
+                            string tmpstr = headers[_META_Q];
                             OmicsIndex[_META_Q] = OmicsIndex[Q];
-                            returnforreturn[_META_Q] = returnforreturn[Q];
+                            headers[_META_Q] = headers[Q];
                             OmicsIndex[Q] = tmp;
-                            returnforreturn[Q] = tmpstr;
+                            headers[Q] = tmpstr;
                         }
 
                     }
@@ -2090,7 +2090,7 @@ namespace Zalridex.SimMSdataImport
             string rtnstr = "";
             string rtnstr1 = "";
             string rtnstr2 = "";
-            foreach (string str in returnforreturn)
+            foreach (string str in headers)
             {
                 fstw.Write(str);
             }
@@ -2286,12 +2286,12 @@ namespace Zalridex.SimMSdataImport
                 bool tableSig = false;
                 // foreach casts every control in groupBox1 to RadioButton, so that group box must
                 // hold only radio buttons.
-                foreach (System.Windows.Forms.RadioButton radioButton1
+                foreach (System.Windows.Forms.RadioButton radioButton
                     in groupBox1.Controls)
                 {
-                    if (radioButton1.Checked)
+                    if (radioButton.Checked)
                     {
-                        tableSig = ("Table" == radioButton1.Text);
+                        tableSig = ("Table" == radioButton.Text);
                     }
                 }
 				
@@ -2403,7 +2403,7 @@ namespace Zalridex.SimMSdataImport
                 }
                 if (0 == res)
                 {
-                    res = data_marge();
+                    res = data_merge();
                 }
                 if (0 != res)
                 {
@@ -2578,20 +2578,20 @@ namespace Zalridex.SimMSdataImport
 
                 List<Tuple<string, int>> SampleIDtoIndex = new List<Tuple<string, int>>();
 
-                List<int> al = new List<int>();
-                List<string> returnforreturn = new List<string>();
+                List<int> SampleIndex = new List<int>();
+                List<string> uniqueValues = new List<string>();
 
                 int orgClms = dataGridView1.Columns.Count;
-                add_unique_sample_colmun(ref SampleIDtoIndex, ref al, ref returnforreturn , _SAMPLE_ID , _MERGE_STR);
+                add_unique_sample_column(ref SampleIDtoIndex, ref SampleIndex, ref uniqueValues , _SAMPLE_ID , _MERGE_STR);
 
 
-                // New columns were appended in the order of returnforreturn, so addAverage steps
+                // New columns were appended in the order of uniqueValues, so addAverage steps
                 // through them in the same order.
                 int addAverage = orgClms;
-                for (int k = 0; k < returnforreturn.Count; k++)
+                for (int k = 0; k < uniqueValues.Count; k++)
                 {
-                    string str = returnforreturn[k];
-                    int i = al[k];
+                    string str = uniqueValues[k];
+                    int i = SampleIndex[k];
 
                     List<int> AverageCol = new List<int>();
                     for (int j = 0; j < SampleIDtoIndex.Count; j++)
@@ -2686,16 +2686,16 @@ namespace Zalridex.SimMSdataImport
                 List<Tuple<string, int>> SampleNametoIndex = new List<Tuple<string, int>>();
 
                 List<int> SampleIndex = new List<int>();
-                List<string> returnforreturn = new List<string>();
+                List<string> uniqueValues = new List<string>();
 
                 int orgClms = dataGridView1.Columns.Count;
 
-                add_unique_sample_colmun(ref SampleNametoIndex, ref SampleIndex, ref returnforreturn , _SAMPLE_NAME, _MERGE_STR);
+                add_unique_sample_column(ref SampleNametoIndex, ref SampleIndex, ref uniqueValues , _SAMPLE_NAME, _MERGE_STR);
 
                 int addAverage = orgClms;
-                for (int k = 0; k < returnforreturn.Count; k++)
+                for (int k = 0; k < uniqueValues.Count; k++)
                 {
-                    string str = returnforreturn[k];
+                    string str = uniqueValues[k];
                     int i = SampleIndex[k];
 
                     List<int> AverageCol = new List<int>();
@@ -2768,9 +2768,9 @@ namespace Zalridex.SimMSdataImport
         /// distinct value, copying the information cells of the first column with that value.
         /// Without such a row, nothing is added.
         /// </summary>
-        private void add_unique_sample_colmun(
+        private void add_unique_sample_column(
             ref List<Tuple<string, int>> sNoList, 
-            ref List<int> al, ref List<string> an , 
+            ref List<int> firstColumns, ref List<string> uniqueValues , 
             string searchName , string addName  )
         {
             //dataGridView1_column.DataPropertyName cannot catch header   
@@ -2800,10 +2800,10 @@ namespace Zalridex.SimMSdataImport
                     Tuple<string, int> tmp = new Tuple<string, int>(ce.Value.ToString(), ce.ColumnIndex);
 
                     sNoList.Add(tmp);               //<datareference, datacolumnindex>
-                    if (!an.Contains(ce.Value.ToString()))
+                    if (!uniqueValues.Contains(ce.Value.ToString()))
                     {
-                        an.Add(ce.Value.ToString());
-                        al.Add(ce.ColumnIndex);
+                        uniqueValues.Add(ce.Value.ToString());
+                        firstColumns.Add(ce.ColumnIndex);
                     }
 
                     dataGridView1.Columns[ce.ColumnIndex].Visible = false;
@@ -2813,10 +2813,10 @@ namespace Zalridex.SimMSdataImport
             sNoList.Sort();
 
             //AddColumn 
-            for (int i = 0; i < an.Count; i++)
+            for (int i = 0; i < uniqueValues.Count; i++)
             {
-                string snoFile = an[i];
-                int clmsrcIndex = al[i];
+                string snoFile = uniqueValues[i];
+                int clmsrcIndex = firstColumns[i];
 
                 DataGridViewColumn TmpColm = new DataGridViewTextBoxColumn();
                 TmpColm.HeaderText = addName + dataGridView1.Columns[clmsrcIndex].HeaderText;
@@ -2972,7 +2972,7 @@ namespace Zalridex.SimMSdataImport
         /// empty. Selected cells of ticked rows are highlighted, and the others get the alternating
         /// row colour.
         /// </summary>
-        public void redioListSelect()
+        public void radioListSelect()
         {
             const int BASE_CLM = 1;
 
@@ -3179,7 +3179,7 @@ namespace Zalridex.SimMSdataImport
             checkBox7.Checked = tsmi.Checked;
         }
 
-        private void HelpTtoolStripMenuItem_Click(object sender, EventArgs e)
+        private void toolStripMenuItemHelp_Click(object sender, EventArgs e)
         {
             // The help path is relative to the current working directory.
             if (File.Exists(_HELP_FILE_PATH))
@@ -3198,11 +3198,11 @@ namespace Zalridex.SimMSdataImport
         {
             bool sig = false;
 
-            foreach (System.Windows.Forms.RadioButton radioButton1 in groupBox1.Controls)
+            foreach (System.Windows.Forms.RadioButton radioButton in groupBox1.Controls)
             {
-                if (radioButton1.Checked)
+                if (radioButton.Checked)
                 {
-                    sig = ("Table" == radioButton1.Text);
+                    sig = ("Table" == radioButton.Text);
                 }
             }
             searchGadget(sig);
@@ -3316,7 +3316,7 @@ namespace Zalridex.SimMSdataImport
 
             if (0 == res)
             {
-                res = data_marge();
+                res = data_merge();
             }
             if (0 != res)
             {
@@ -3360,19 +3360,19 @@ namespace Zalridex.SimMSdataImport
             if (0 == e.ColumnIndex)
             {
                 dataGridView1.CurrentCell = null;
-                bool lochsig = false;
+                bool anySelected = false;
                 for(int i=0; i < dataGridView1.Rows.Count; i++ )
                 {
                     if ("True" == dataGridView1.Rows[i].Cells[0].Value.ToString())
                     {
-                        lochsig = true;
+                        anySelected = true;
                         break;
                     }
                 }
 
                 foreach (DataGridViewRow dataGridView1_row in dataGridView1.Rows)
                 {
-                    dataGridView1_row.Cells[0].Value = !lochsig;
+                    dataGridView1_row.Cells[0].Value = !anySelected;
                 }
                 dataGridView1.CommitEdit(DataGridViewDataErrorContexts.Commit);
 
@@ -3527,7 +3527,7 @@ namespace Zalridex.SimMSdataImport
             {
                 return;
             }
-            redioListSelect();
+            radioListSelect();
 
         }
 
@@ -3889,7 +3889,7 @@ namespace Zalridex.SimMSdataImport
             this.toolStripMenuItemHelp.Name = "toolStripMenuItemHelp";
             this.toolStripMenuItemHelp.Size = new System.Drawing.Size(24, 20);
             this.toolStripMenuItemHelp.Text = "?";
-            this.toolStripMenuItemHelp.Click += new System.EventHandler(this.HelpTtoolStripMenuItem_Click);
+            this.toolStripMenuItemHelp.Click += new System.EventHandler(this.toolStripMenuItemHelp_Click);
             // 
             // radioButton1
             // 
@@ -4092,7 +4092,7 @@ namespace Zalridex.SimMSdataImport
             this.MinimumSize = new System.Drawing.Size(694, 568);
             this.Name = "Form1";
             this.Text = "Shimadzu MSdata Import";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.login_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
             this.Load += new System.EventHandler(this.Form1_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             this.menuStrip1.ResumeLayout(false);

@@ -178,8 +178,7 @@ namespace Zalridex.SimMSdataImport
             {
                 MessageBox.Show("connection not initalized:", "ID_CONNECTION_NOT_INITIALIZED");
             }
-            else if (messageID.ID_SEND_DATA_GADGET_RESPONSE == mesgID ||
-              messageID.ID_SEND_DATA_GADGET_RESPONSE == mesgID)
+            else if (messageID.ID_SEND_DATA_GADGET_RESPONSE == mesgID)
             {
             }
             else if (messageID.ID_LOAD_GADGET == mesgID)
@@ -188,7 +187,6 @@ namespace Zalridex.SimMSdataImport
                     return;
                 if (typecode.ToString() == "200")
                 {
-                    Gadget getter = (Gadget)param;
                 }
 
             }
@@ -461,14 +459,8 @@ namespace Zalridex.SimMSdataImport
         //read csv format flat file
         private int readCSV_flx_ref(string filePath, ref _IN_DATA table)
         {
-            //get file and folder path
-            string ext = filePath.Substring(filePath.LastIndexOf(".") + 1);
-            string folderPath = filePath.Substring(0, filePath.LastIndexOf("\\") + 1);
-
             //read csv format MS file
-            int res = 0;
-
-                res = readcsv_flx(filePath, ref table);
+            int res = readcsv_flx(filePath, ref table);
 
             if (0 != res)
             {
@@ -602,7 +594,6 @@ namespace Zalridex.SimMSdataImport
 
                     while (!sr.EndOfStream)
                     {
-                        List<string> tmp = new List<string>();
                         string line = sr.ReadLine();
                         List<string> list = new List<string>();
 
@@ -661,8 +652,7 @@ namespace Zalridex.SimMSdataImport
                             string[] lines = line.Split('\t');
                             foreach (string l in lines)
                             {
-                                string tstr = l;
-                                list.Add(tstr);
+                                list.Add(l);
                             }
                         }
                         else
@@ -1012,7 +1002,6 @@ namespace Zalridex.SimMSdataImport
             try
             {
                 GCMSDataFile qgd = new GCMSDataFile();
-                MSSampleInformation smpl = new MSSampleInformation();
                 res = qgd.LoadFile(folder + file, 1);
                
                 if (1 != res)
@@ -1022,7 +1011,7 @@ namespace Zalridex.SimMSdataImport
                 }
                 res = 0;
              
-                smpl = qgd.SampleInformation; 
+                MSSampleInformation smpl = qgd.SampleInformation;
 
                 // Entries 1 to _OPTION_COLUMNS are read, and only 1 to 3 are mapped: 1 is time, 2
                 // replicate, 3 dose. An empty entry leaves its field unchanged.
@@ -1074,17 +1063,13 @@ namespace Zalridex.SimMSdataImport
             try
             {
                 Shimadzu.LabSolutions.IO.Data.DataObject dt = new Shimadzu.LabSolutions.IO.Data.DataObject();
-                IoModuleResult res;
-
-                res = dt.IO.LoadData(folder + file);
+                IoModuleResult res = dt.IO.LoadData(folder + file);
                 if (0 != res)
                 {
                     return -1;
                 }
 
-                SampleInfoOptionObject op = new SampleInfoOptionObject();
-                op = dt.SampleInfoOption;
-                string op1_title = dt.SampleInfoOption.Option1;
+                SampleInfoOptionObject op = dt.SampleInfoOption;
 
                 // All ten option slots are checked; a later slot with the same title overwrites an
                 // earlier one.
@@ -1340,7 +1325,6 @@ namespace Zalridex.SimMSdataImport
                 // Inserting i = 1 before i = 0 leaves els[0] above els[1].
                 const int cnt = 2;
                 DataRow dr;
-                int clm;
 
                 m_cd.ana_infos += cnt;
                 for( int i = cnt-1; -1 < i; i-- )
@@ -1350,16 +1334,13 @@ namespace Zalridex.SimMSdataImport
                     // dispItem_ref copies it into the row header. The else rows get an empty
                     // label, which is what elseColumn looks for.
                     dr[1] = "";
-                    clm = _DB_BASE_COLUMNS;
                     for (int j = 0; j < m_cnt.Count; j++)
                     {
-                        int clmin = clm;
                         for (int k = 0; k < m_cnt[j].idnames.Count; k++)
                         {
                             // Id cells of information rows hold "*" so they are never empty.
                             dr[m_cnt[j].idnames[k]] = "*";
                         }
-                        clmin += m_cnt[j].idnames.Count;
 
                         for (int k = 0; k < m_cnt[j].smpl.Count; k++)
                         {
@@ -1369,116 +1350,95 @@ namespace Zalridex.SimMSdataImport
                             // "0" when merging.
                             dr[m_cnt[j].smpl[k].name] = (0 == s.Length) ? "0" : s;
                         }
-                        clm += m_cnt[j].tbl.Columns.Count - 1;
                     }
                     m_cd.tbl.Rows.InsertAt(dr, 0);
                 }
                 m_cd.ana_infos++;
                 dr = m_cd.tbl.NewRow();
                 dr[1] = "(dose)";
-                clm = _DB_BASE_COLUMNS;
                 for (int j = 0; j < m_cnt.Count; j++)
                 {
-                    int clmin = clm;
                     for (int k = 0; k < m_cnt[j].idnames.Count; k++)
                     {
                         dr[m_cnt[j].idnames[k]] = "*";
                     }
-                    clmin += m_cnt[j].idnames.Count;
 
                     for (int k = 0; k < m_cnt[j].smpl.Count; k++)
                     {
                         string s = m_cnt[j].smpl[k].dose;
                         dr[m_cnt[j].smpl[k].name] = (0 == s.Length) ? "0" : s;
                     }
-                    clm += m_cnt[j].tbl.Columns.Count - 1;
                 }
                 m_cd.tbl.Rows.InsertAt(dr, 0);
 
                 m_cd.ana_infos++;
                 dr = m_cd.tbl.NewRow();
                 dr[1] = "(replicate)";
-                clm = _DB_BASE_COLUMNS;
                 for (int j = 0; j < m_cnt.Count; j++)
                 {
-                    int clmin = clm;
                     for (int k = 0; k < m_cnt[j].idnames.Count; k++)
                     {
                         dr[m_cnt[j].idnames[k]] = "*";
                     }
-                    clmin += m_cnt[j].idnames.Count;
 
                     for (int k = 0; k < m_cnt[j].smpl.Count; k++)
                     {
                         string s = m_cnt[j].smpl[k].repli;
                         dr[m_cnt[j].smpl[k].name] = (0 == s.Length) ? "0" : s;
                     }
-                    clm += m_cnt[j].tbl.Columns.Count - 1;
                 }
                 m_cd.tbl.Rows.InsertAt(dr, 0);
                 m_cd.ana_infos++;
                 dr = m_cd.tbl.NewRow();
                 dr[1] = "(time course)";
-                clm = _DB_BASE_COLUMNS;
                 for (int j = 0; j < m_cnt.Count; j++)
                 {
-                    int clmin = clm;
                     for (int k = 0; k < m_cnt[j].idnames.Count; k++)
                     {
                         dr[m_cnt[j].idnames[k]] = "*";
                     }
-                    clmin += m_cnt[j].idnames.Count;
 
                     for (int k = 0; k < m_cnt[j].smpl.Count; k++)
                     {
                         string s = m_cnt[j].smpl[k].time;
                         dr[m_cnt[j].smpl[k].name] = (0 == s.Length) ? "0" : s;
                     }
-                    clm += m_cnt[j].tbl.Columns.Count - 1;
                 }
                 m_cd.tbl.Rows.InsertAt(dr, 0);
 
                 m_cd.ana_infos++;
                 dr = m_cd.tbl.NewRow();
                 dr[1] = _SAMPLE_ID;
-                clm = _DB_BASE_COLUMNS;
                 for (int j = 0; j < m_cnt.Count; j++)
                 {
-                    int clmin = clm;
                     for (int k = 0; k < m_cnt[j].idnames.Count; k++)
                     {
                         dr[m_cnt[j].idnames[k]] = "*";
                     }
-                    clmin += m_cnt[j].idnames.Count;
 
                     for (int k = 0; k < m_cnt[j].smpl.Count; k++)
                     {
                         string s = m_cnt[j].smpl[k].s_no;
                         dr[m_cnt[j].smpl[k].name] = (0 == s.Length) ? "0" : s;
                     }
-                    clm += m_cnt[j].tbl.Columns.Count - 1;
                 }
                 m_cd.tbl.Rows.InsertAt(dr, 0);
 
                 m_cd.ana_infos++;
                 dr = m_cd.tbl.NewRow();
                 dr[1] = _SAMPLE_NAME;
-                clm = _DB_BASE_COLUMNS;
                 for (int j = 0; j < m_cnt.Count; j++)
                 {
-                    int clmin = clm;
                     for (int k = 0; k < m_cnt[j].idnames.Count; k++)
                     {
                         dr[m_cnt[j].idnames[k]] = "*";
                     }
-                    clmin += m_cnt[j].idnames.Count;
 
                     for (int k = 0; k < m_cnt[j].smpl.Count; k++)
                     {
                         string s = m_cnt[j].smpl[k].s_name;
                         dr[m_cnt[j].smpl[k].name] = (0 == s.Length) ? "0" : s;
                     }
-                    clm += m_cnt[j].tbl.Columns.Count - 1;
                 }
                 m_cd.tbl.Rows.InsertAt(dr, 0);
                 
@@ -2088,8 +2048,6 @@ namespace Zalridex.SimMSdataImport
             }
             StringWriter fstw = new StringWriter();
             string rtnstr = "";
-            string rtnstr1 = "";
-            string rtnstr2 = "";
             foreach (string str in headers)
             {
                 fstw.Write(str);
@@ -2100,32 +2058,22 @@ namespace Zalridex.SimMSdataImport
                 if (0 != rtnstr.Length)
                 {
                     rtnstr += "\t";
-                    rtnstr1 += "\t";
-                    rtnstr2 += "\t";
                 }
                 if (-1 == i)
                 {
                     rtnstr += "*";
-                    rtnstr1 += "*";
-                    rtnstr2 += "*";
                     continue;
                 }
 
                 rtnstr += dataGridView1.Rows[1].Cells[i].Value.ToString();
-                rtnstr1 += dataGridView1.Rows[2].Cells[i].Value.ToString();
-                rtnstr2 += dataGridView1.Rows[3].Cells[i].Value.ToString();
             }
             foreach (int i in SampleIndex)
             {
                 if (0 != rtnstr.Length)
                 {
                     rtnstr += "\t";
-                    rtnstr1 += "\t";
-                    rtnstr2 += "\t";
                 }
                 rtnstr += dataGridView1.Rows[1].Cells[i].Value.ToString();
-                rtnstr1 += dataGridView1.Rows[2].Cells[i].Value.ToString();
-                rtnstr2 += dataGridView1.Rows[3].Cells[i].Value.ToString();
             }
             fstw.Write("\r\n" + rtnstr + "\r\n");
 
@@ -2591,7 +2539,6 @@ namespace Zalridex.SimMSdataImport
                 for (int k = 0; k < uniqueValues.Count; k++)
                 {
                     string str = uniqueValues[k];
-                    int i = SampleIndex[k];
 
                     List<int> AverageCol = new List<int>();
                     for (int j = 0; j < SampleIDtoIndex.Count; j++)
@@ -2696,7 +2643,6 @@ namespace Zalridex.SimMSdataImport
                 for (int k = 0; k < uniqueValues.Count; k++)
                 {
                     string str = uniqueValues[k];
-                    int i = SampleIndex[k];
 
                     List<int> AverageCol = new List<int>();
                     for (int j = 0; j < SampleNametoIndex.Count; j++)
@@ -2873,10 +2819,6 @@ namespace Zalridex.SimMSdataImport
             m_imp.imp = (true == form2.radio_imp_st) ? 0 : (true == form2.radio_imp_min) ? 1 : 2;
 
             form2.Dispose();
-            if (false == form2.isok)
-            {
-                return;
-            }
 
             //fill number in Empty cell
             foreach (DataGridViewRow dataGridView1_row in dataGridView1.Rows)

@@ -15,10 +15,6 @@ namespace QGFLOBJ
             this.values = values;
         }
 
-        public MSSampleInformation()
-        {
-        }
-
         /// <summary>
         /// The sample information entry of that number, "" when the file has none.
         /// </summary>

@@ -102,7 +102,7 @@ namespace Zalridex.SimMSdataImport
             // Columns are built by dispdata_ref; automatic columns would duplicate them.
             dataGridView1.AutoGenerateColumns = false;
             radioButton1.Checked = true;
-            numericUpDown1.Value = 2;
+            numericUpDown1.Value = _OPTION_ELSE_COLUMNS;
             // DoubleBuffered is not public on DataGridView, so it is set through reflection to cut
             // flicker on large redraws.
             typeof(DataGridView).GetProperty("DoubleBuffered", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(dataGridView1, true, null); 
@@ -405,7 +405,7 @@ namespace Zalridex.SimMSdataImport
             string folderPath = filePath.Substring(0, filePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
             //get CSV
-            int type = 0;
+            int type = IN_EXT_OTHER;
             if ("csv" == ext)
             {
                 type = IN_EXT_CSV;
@@ -1321,9 +1321,9 @@ namespace Zalridex.SimMSdataImport
             {
                 //分析情報を表示用データテーブルの先頭に追加
                 m_cd.ana_infos = 0;
-                // cnt matches _OPTION_ELSE_COLUMNS, one blank-labelled row per els entry.
+                // One blank-labelled row per els entry.
                 // Inserting i = 1 before i = 0 leaves els[0] above els[1].
-                const int cnt = 2;
+                const int cnt = _OPTION_ELSE_COLUMNS;
                 DataRow dr;
 
                 m_cd.ana_infos += cnt;

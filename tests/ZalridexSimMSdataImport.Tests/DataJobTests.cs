@@ -9,7 +9,7 @@ using Zalridex.SimMSdataImport;
 namespace Zalridex.Tests
 {
     /// <summary>
-    /// One test a data job, run on the sample files through Form1's menus, buttons and dialogs.
+    /// The data jobs, run on the sample files through Form1's menus, buttons and dialogs.
     /// </summary>
     public class DataJobTests
     {

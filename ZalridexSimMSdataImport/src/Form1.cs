@@ -2761,14 +2761,14 @@ namespace Zalridex.SimMSdataImport
             //AddColumn 
             for (int i = 0; i < uniqueValues.Count; i++)
             {
-                string snoFile = uniqueValues[i];
+                string uniqueValue = uniqueValues[i];
                 int clmsrcIndex = firstColumns[i];
 
                 DataGridViewColumn TmpColm = new DataGridViewTextBoxColumn();
                 TmpColm.HeaderText = addName + dataGridView1.Columns[clmsrcIndex].HeaderText;
                 
                 //namae is must 
-                TmpColm.Name = snoFile + "." + dataGridView1.Columns[clmsrcIndex].Name;
+                TmpColm.Name = uniqueValue + "." + dataGridView1.Columns[clmsrcIndex].Name;
                 // The prefix lets deleteAddColumn find and drop the column.
                 TmpColm.DataPropertyName = addName + dataGridView1.Columns[clmsrcIndex].DataPropertyName;
                 TmpColm.SortMode = DataGridViewColumnSortMode.NotSortable;
